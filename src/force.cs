@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class force : MonoBehaviour {
+	
+	public float speed;
+	
+	void FixedUpdate(){
+		
+		float moveHorizontal = Input.GetAxis("Horizontal");
+		float moveVertical = Input.GetAxis("Vertical");
+		
+		Vector3 movement = new Vector3(moveHorizontal, 0.0f, moveVertical);
+		
+		// Force scales with frame time; the Horizontal and Vertical axes each give -1..1 before
+		// multiplying by speed.
+		GetComponent<Rigidbody>().AddForce (movement * speed * Time.deltaTime);
+	}
+
+}
