@@ -74,9 +74,7 @@ public class kontrollscript_buttons : MonoBehaviour {
 
 				// lys upp knappen när axeln rörs (utom den senast valda)
 				if (i != objekt_max_axisnummer){
-					// The && binds tighter than ||, so a positive deflection over 0.9 lights up
-					// even without accumulated movement.
-					if (xpos > 0.9 || xpos < -0.9 && dx[i]>0.2){
+					if ((xpos > 0.9 || xpos < -0.9) && dx[i]>0.2){
 						GameObject.Find(buttonname).transform.FindChild("Text").GetComponent<Text>().color = new Color32(222, 222, 222, 255);
 					}else{
 						GameObject.Find(buttonname).transform.FindChild("Text").GetComponent<Text>().color = new Color32(111, 111, 111, 255);
