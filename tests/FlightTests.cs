@@ -131,6 +131,8 @@ public class FlightTests : GameTest
             Run("touch 0 300 " + (100 + i * 10), "frames 1");
         Assert.Equal(1f, Get<CNTouchpad>("CNTouchpad").GetAxis("Vertical"));
         Assert.True(Quad.transform.position.y > 0.5f);
+        Run("frames 1");
+        Assert.Equal(0f, Get<CNTouchpad>("CNTouchpad").GetAxis("Vertical"));
     }
 
     [Theory]

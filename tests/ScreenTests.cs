@@ -85,15 +85,16 @@ public class ScreenTests : GameTest
     }
 
     [Theory]
-    [InlineData("joyaxis04 0.1", 4, 20, 0)]
-    [InlineData("joyaxis04 -0.6", 4, 60, 1)]
-    [InlineData("joyaxis04 0.6", 6, 20, 0)]
-    public void WizardScaleHasAFloorOf20AndMarksInvertedAxes(string move, int pressed, int scale, int inverted)
+    [InlineData("joyaxis04 0.1", 4, 20, 0, 0)]
+    [InlineData("joyaxis04 -0.6", 4, 60, 1, 0)]
+    [InlineData("joyaxis06 -0.5", 6, 60, 1, -16)]
+    public void WizardScaleHasAFloorOf20AndInvertedAxesFlipTheTrim(string move, int pressed, int scale, int inverted, int trim)
     {
         Run("axis joyaxis06 0.1", "scene 2", "click ok", "frames 20", "axis " + move, "frames 2", "click " + pressed);
         Assert.Equal(pressed, PlayerPrefs.GetInt("lefthoriz"));
         Assert.Equal(scale, PlayerPrefs.GetInt("lefthoriz_multiplicera"));
         Assert.Equal(inverted, PlayerPrefs.GetInt("lefthoriz_invertera"));
+        Assert.Equal(trim, PlayerPrefs.GetInt("lefthoriz_trim"));
     }
 
     [Fact]
@@ -150,6 +151,8 @@ public class ScreenTests : GameTest
         Get<Button>("playbutton").onClick.AddListener(() => plays++);
         Run("frames 9");
         Assert.Equal(0, loads);
+        Run("frames 1");
+        Assert.Equal(1, loads);
         Run("hold Z", "frames 3", "release Z", "frames 20");
         Assert.Equal(1, loads);
         Assert.Equal(3, plays);
