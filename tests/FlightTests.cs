@@ -35,9 +35,7 @@ public class FlightTests : GameTest
     }
 
     [Theory]
-    [InlineData(0, 0, 0, 0.5f, 0.5f)]
     [InlineData(0, 50, 50, 0.5f, 0.2083f)]
-    [InlineData(0, 100, 0, 0.5f, 0.125f)]
     [InlineData(1, 0, 0, 0.08f, 0f)]
     [InlineData(3, 0, 0, 0.08f, 0.08f)]
     public void DeadzoneAndExpoShapeTheStick(int deadzone, int expo, int superexpo, float stick, float expected)

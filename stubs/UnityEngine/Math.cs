@@ -141,7 +141,7 @@ namespace UnityEngine
         static float Degrees360(double radians)
         {
             double degrees = radians * 180.0 / Math.PI % 360.0;
-            return (float)(degrees < 0 ? degrees + 360.0 : degrees);
+            return (float)(degrees < 0 ? degrees + 360.0 : degrees + 0.0);
         }
 
         internal static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
@@ -160,8 +160,6 @@ namespace UnityEngine
             Quaternion p = q * new Quaternion(v.x, v.y, v.z, 0f) * Inverse(q);
             return new Vector3(p.x, p.y, p.z);
         }
-
-        public override string ToString() { return eulerAngles.ToString(); }
     }
 
     public struct Color

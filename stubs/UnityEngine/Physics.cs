@@ -7,7 +7,6 @@ namespace UnityEngine
     public enum CollisionDetectionMode
     {
         Discrete,
-        Continuous,
         ContinuousDynamic
     }
 
