@@ -105,7 +105,7 @@ namespace UnityEngine
 
         static bool Running(MonoBehaviour behaviour)
         {
-            return behaviour.enabled && behaviour.gameObject.activeInHierarchy && objects.Contains(behaviour.gameObject);
+            return behaviour.enabled && behaviour.gameObject.activeInHierarchy;
         }
 
         static List<MonoBehaviour> Behaviours() { return objects.SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList(); }

@@ -55,18 +55,8 @@ namespace UnityEngine
     public static class Physics
     {
         public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
-        static Collider groundCollider;
-
         /// <summary>The flat ground's collider, named "Ground"; it belongs to no scene.</summary>
-        internal static Collider Ground
-        {
-            get
-            {
-                if (groundCollider == null)
-                    groundCollider = new GameObject("Ground", false).AddComponent<Collider>();
-                return groundCollider;
-            }
-        }
+        internal static readonly Collider Ground = new GameObject("Ground", false).AddComponent<Collider>();
 
         /// <summary>Hits the ground when the ray starts above it and points down.</summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
