@@ -97,6 +97,7 @@ public class RaceTests : GameTest
     {
         Run("pref laps " + laps, "scene 1", "pref race " + race, "click laps");
         Assert.Equal(next, PlayerPrefs.GetInt("laps"));
-        Assert.Equal(race == 0 ? next + " laps" : laps + " laps", TextOf("lapsbutton").Replace("1 lap", "1 laps"));
+        int shown = race == 0 ? next : laps;
+        Assert.Equal(shown == 1 ? "1 lap" : shown + " laps", TextOf("lapsbutton"));
     }
 }

@@ -78,17 +78,13 @@ namespace UnityEngine
             StartNew();
             while (Time.NextFixedStep())
             {
-                foreach (MonoBehaviour behaviour in Behaviours())
-                    if (Running(behaviour))
-                        Send(behaviour, "FixedUpdate", null);
+                SendToRunning("FixedUpdate");
                 foreach (Rigidbody body in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<Rigidbody>()).ToList())
                     body.Step(Time.fixedDeltaTime);
             }
             Time.EndFixedSteps();
             StartNew();
-            foreach (MonoBehaviour behaviour in Behaviours())
-                if (Running(behaviour))
-                    Send(behaviour, "Update", null);
+            SendToRunning("Update");
             Input.EndFrame();
             FinishCommand();
         }
@@ -101,6 +97,13 @@ namespace UnityEngine
                     behaviour.started = true;
                     Send(behaviour, "Start", null);
                 }
+        }
+
+        static void SendToRunning(string message)
+        {
+            foreach (MonoBehaviour behaviour in Behaviours())
+                if (Running(behaviour))
+                    Send(behaviour, message, null);
         }
 
         static bool Running(MonoBehaviour behaviour)
