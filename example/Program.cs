@@ -58,6 +58,10 @@ public static class Commands
                 case "touch": Input.SetTouch(int.Parse(words[1]), new Vector2(Number(words[2]), Number(words[3]))); break;
                 case "lift": Input.LiftTouch(int.Parse(words[1])); break;
                 case "click": Click(rest); break;
+                case "slider":
+                    Engine.StartNew();
+                    Find(words[1]).GetComponent<Slider>().value = Number(words[2]);
+                    break;
                 case "trigger": Contact(words.Skip(1).ToArray(), false); break;
                 case "collide": Contact(words.Skip(1).ToArray(), true); break;
                 case "frames": Engine.Frames(int.Parse(words[1])); break;
@@ -86,14 +90,14 @@ public static class Commands
 
     static GameObject Find(string name) { return Engine.Objects.FirstOrDefault(o => o.name == name); }
 
-    /// <summary>The Button named so, if it can be clicked; else ClickButton on every script.</summary>
+    /// <summary>The Button named so, hidden or not, if it can be clicked; else ClickButton on every script.</summary>
     static void Click(string id)
     {
-        GameObject named = GameObject.Find(id);
+        GameObject named = Find(id);
         Button button = named ? named.GetComponent<Button>() : null;
         if (button)
         {
-            if (button.interactable)
+            if (button.interactable && named.activeInHierarchy)
                 button.onClick.Invoke();
             else
                 Console.WriteLine(id + " can't be clicked now");

@@ -33,13 +33,13 @@ public class ScreenTests : GameTest
     [Fact]
     public void TrimScreenFollowsTheSticksAndSavesOnOk()
     {
-        Run("pref leftvert_multiplicera 50", "pref lefthoriz_trim 20", "scene 5", "axis joyaxis02 -0.25", "axis joyaxis05 0.5", "frames 1");
+        Run("pref leftvert_multiplicera 50", "pref lefthoriz_trim 20", "scene 5", "slider rightverticalscale 50", "axis joyaxis02 -0.25", "axis joyaxis05 0.5", "frames 2");
         Assert.Equal(new Vector3(-295f, 152.5f, 0f), Find("leftcircle").transform.localPosition);
-        Assert.Equal(new Vector3(340f, -72.5f, 0f), Find("rightcircle").transform.localPosition);
+        Assert.Equal(new Vector3(340f, -185f, 0f), Find("rightcircle").transform.localPosition);
         Assert.Equal(334.9f, Find("qav250").transform.position.y, 3);
-        Get<Slider>("rightverticaltrim").value = 50;
-        Run("frames 1", "click OK");
+        Run("slider rightverticaltrim 50", "frames 1", "click OK");
         Assert.Equal(50, PlayerPrefs.GetInt("rightvert_trim"));
+        Assert.Equal(50, PlayerPrefs.GetInt("rightvert_multiplicera"));
         Assert.Equal(50, PlayerPrefs.GetInt("leftvert_multiplicera"));
         Assert.Equal(0, Scene);
     }
@@ -50,9 +50,7 @@ public class ScreenTests : GameTest
     [InlineData("reset", "lefthorizontaltrim", "lefthoriz", 30f, 1)]
     public void InvertingAStickFlipsItsTrim(string button, string slider, string stick, float trim, int inverse)
     {
-        Run("pref lefthoriz_trim 30", "pref rightvert_trim 30", "scene 5", "frames 1");
-        Get<Slider>("lefthorizontaltrim").value = 5;
-        Run("click " + button);
+        Run("pref lefthoriz_trim 30", "pref rightvert_trim 30", "scene 5", "frames 1", "slider lefthorizontaltrim 5", "click " + button);
         Assert.Equal(trim, Get<Slider>(slider).value);
         Run("frames 1", "click OK");
         Assert.Equal(inverse, PlayerPrefs.GetInt(stick + "_invertera"));
@@ -110,6 +108,14 @@ public class ScreenTests : GameTest
     {
         Run("scene 2", "click cancel", "frames 1");
         Assert.Equal(3, Scene);
+    }
+
+    [Fact]
+    public void WizardCancelCantBeClickedOnceHidden()
+    {
+        Run("scene 2", "click Button_ok", "frames 20", "axis joyaxis03 0.5", "frames 2", "click Button_ok", "click Button_cancel", "frames 1");
+        Assert.Equal(2, Scene);
+        Assert.Equal(-1, PlayerPrefs.GetInt("leftvert", -1));
     }
 
     [Fact]

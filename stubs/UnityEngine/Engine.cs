@@ -89,7 +89,8 @@ namespace UnityEngine
             FinishCommand();
         }
 
-        static void StartNew()
+        /// <summary>Start on the scripts not yet started, as a frame calls it before the UI takes a player's input.</summary>
+        public static void StartNew()
         {
             foreach (MonoBehaviour behaviour in Behaviours())
                 if (Running(behaviour) && !behaviour.started)
