@@ -31,6 +31,10 @@ public class CNThrowableTouchpad : CNTouchpad {
 
     protected override void Update() {
         base.Update();
+        // While the finger is down the drag itself reports the value; the fling starts at the lift.
+        if (IsCurrentlyTweaking) {
+            return;
+        }
 
         // Below 0.001 squared magnitude (about 0.03 length) the value snaps to zero so decay ends
         // instead of approaching zero forever.

@@ -109,9 +109,12 @@ public class ghostscript : MonoBehaviour {
 				return;
 			}
 			
-			// Restarts the clock and frame count right after the count-in so recorded times are
-			// measured from the race start.
+			// Restarts the recording, its clock and frame count right after the count-in so it
+			// begins at the race start.
 			if (racingcounter > 180 && racingcounter<183){
+				posi.Clear(); rota.Clear();
+				volume0.Clear(); pitch0.Clear(); volume1.Clear(); pitch1.Clear(); volume3.Clear(); pitch3.Clear();
+				tiden.Clear();
 				time_start = Time.unscaledTime;
 				counter = 0;
 			}

@@ -105,7 +105,8 @@ public class kontrollscript_buttons : MonoBehaviour {
 			return;
 		}
 
-		if (spaknummer == 0){
+		// Already hidden when an earlier press on this stick saved nothing.
+		if (spaknummer == 0 && GameObject.Find("Button_cancel")){
 			GameObject.Find("Button_cancel").SetActive(false);
 		}
 		// bild must hold at least five sprites, one for the intro and one per stick.
@@ -167,7 +168,7 @@ public class kontrollscript_buttons : MonoBehaviour {
 		if (!buttonID.Equals("ok")){
 			// direktval av en axelknapp:
 			int foo = 0;
-			// A name that is not a number gives axis 0, an unused slot that reads "joyaxis00".
+			// A name that is not a number gives axis 0, an unused slot that is not saved.
 			int.TryParse(buttonID, out foo);
 			objekt_max_axisnummer = (int)foo;
 
@@ -191,6 +192,10 @@ public class kontrollscript_buttons : MonoBehaviour {
 			xpos_max = xpos; // bästa och senaste värdet (mest axeländring)
 			objekt_xpos_max = xpos_max-grundx; // koppla in hur mycket det var från center
 
+		}
+		// No axis moved since the last press (or no axis named): nothing is saved for this stick.
+		if (objekt_max_axisnummer == 0){
+			return;
 		}
 
 			already_used[objekt_max_axisnummer] = 1; // används

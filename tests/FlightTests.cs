@@ -135,7 +135,7 @@ public class FlightTests : GameTest
 
     [Theory]
     [InlineData("CNTouchpad", 300, 0f)]
-    [InlineData("CNThrowableTouchpad", 900, 0.81f)]
+    [InlineData("CNThrowableTouchpad", 900, 0.9f)]
     public void ThrownTouchpadCoastsAfterLiftingThenStops(string pad, int x, float coasting)
     {
         Run("pref keyboardinput 1", "scene 1", "touch 3 " + x + " 300", "frames 1", "touch 3 " + (x + 50) + " 300", "frames 1", "lift 3", "frames 1");

@@ -66,7 +66,8 @@ public class ScreenTests : GameTest
     [Fact]
     public void WizardPicksTheMostMovedAxisForEachStick()
     {
-        Run("scene 2", "click ok", "frames 20");
+        Run("pref lefthoriz 9", "scene 2", "click ok", "frames 20", "click ok");
+        Assert.Equal(9, PlayerPrefs.GetInt("lefthoriz"));
         string[] moves = { "joyaxis03 0.5", "joyaxis07 -0.8", "joyaxis01 0.9", "joyaxis02 0.6" };
         foreach (string move in moves)
             Run("axis " + move, "frames 2", "click ok");

@@ -61,6 +61,15 @@ public class ViewTests : GameTest
         Assert.Equal("FPV view", TextOf("CameraButton"));
     }
 
+    [Fact]
+    public void GhostRecordedInARaceKeepsPaceWithTheSameFlightInTheNextRace()
+    {
+        Run("scene 1", "axis joyaxis02 1", "key T", "frames 61", "key F1", "frames 60", "axis joyaxis02 -1", "frames 60", "key F1", "frames 1");
+        Run("axis joyaxis02 1", "key T", "frames 1", "key T", "frames 61", "key F2", "frames 60", "axis joyaxis02 -1", "frames 20");
+        Assert.True(Find("qav250").transform.position.y > 1f);
+        Assert.Equal(Find("qav250").transform.position, Find("qav250_ghost").transform.position);
+    }
+
     [Theory]
     [InlineData(8, false)]
     [InlineData(1, true)]
