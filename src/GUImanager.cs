@@ -80,7 +80,7 @@ public class GUImanager : MonoBehaviour {
 		}
 		if (stabilizeron == 0) {
 			GameObject.Find ("stabilizertoggle").transform.FindChild ("Text").GetComponent<UnityEngine.UI.Text> ().text = "Self-Leveling is on";
-			GameObject.Find ("stabilizertoggle").GetComponent<UnityEngine.UI.Image> ().color = new Color (0.11f, 0.66f, 0.0f, (1));
+			GameObject.Find ("stabilizertoggle").GetComponent<UnityEngine.UI.Image> ().color = new Color (0.11f, 0.66f, 0.0f, 1.0f);
 			GameObject.Find ("qav250").GetComponent<addforce> ().armed3d = 1;
 		}
 
@@ -102,7 +102,7 @@ public class GUImanager : MonoBehaviour {
 		int ratesoff = PlayerPrefs.GetInt ("rates", 1);
 		if (ratesoff == 0) {
 			GameObject.Find ("ratestoggle").transform.FindChild ("Text").GetComponent<UnityEngine.UI.Text> ().text = "Low rates are on";
-			GameObject.Find ("ratestoggle").GetComponent<UnityEngine.UI.Image> ().color = new Color (0.11f, 0.66f, 0.0f, (1));
+			GameObject.Find ("ratestoggle").GetComponent<UnityEngine.UI.Image> ().color = new Color (0.11f, 0.66f, 0.0f, 1.0f);
 		} else {
 			GameObject.Find ("ratestoggle").transform.FindChild ("Text").GetComponent<UnityEngine.UI.Text> ().text = "High rates are on";
 			GameObject.Find ("ratestoggle").GetComponent<UnityEngine.UI.Image> ().color = new Color (55.0f / 256.0f, 77.0f / 256.0f, 99.0f / 256.0f, 1.0f);

@@ -191,7 +191,7 @@ public class ghostscript : MonoBehaviour {
 			if (diff > 0.040 || diff < -0.040){ // vi vill försöka spela upp i realtid
 				// Lag or lead over 40 ms skips counter by about 40 frames per second of drift;
 				// e.g. diff 0.1 jumps 4 frames ahead.
-				counter = counter + (int)(diff*40.0f*1);
+				counter = counter + (int)(diff*40.0f);
 			}
 			if (counter < 0){
 				counter = 0;

@@ -143,15 +143,15 @@ public class joystick_trim : MonoBehaviour {
 		if (buttonID=="OK"){
 
 			// Settings are written only on OK; leaving otherwise discards slider changes.
-			PlayerPrefs.SetInt(joystick_spak_namn[0]+"_multiplicera", (int)lefthoriz_mul);
-			PlayerPrefs.SetInt(joystick_spak_namn[1]+"_multiplicera", (int)leftvert_mul);
-			PlayerPrefs.SetInt(joystick_spak_namn[2]+"_multiplicera", (int)righthoriz_mul);
-			PlayerPrefs.SetInt(joystick_spak_namn[3]+"_multiplicera", (int)rightvert_mul);
+			PlayerPrefs.SetInt(joystick_spak_namn[0]+"_multiplicera", lefthoriz_mul);
+			PlayerPrefs.SetInt(joystick_spak_namn[1]+"_multiplicera", leftvert_mul);
+			PlayerPrefs.SetInt(joystick_spak_namn[2]+"_multiplicera", righthoriz_mul);
+			PlayerPrefs.SetInt(joystick_spak_namn[3]+"_multiplicera", rightvert_mul);
 
-			PlayerPrefs.SetInt(joystick_spak_namn[0]+"_trim", (int)lefthoriz_trim);
-			PlayerPrefs.SetInt(joystick_spak_namn[1]+"_trim", (int)leftvert_trim);
-			PlayerPrefs.SetInt(joystick_spak_namn[2]+"_trim", (int)righthoriz_trim);
-			PlayerPrefs.SetInt(joystick_spak_namn[3]+"_trim", (int)rightvert_trim);
+			PlayerPrefs.SetInt(joystick_spak_namn[0]+"_trim", lefthoriz_trim);
+			PlayerPrefs.SetInt(joystick_spak_namn[1]+"_trim", leftvert_trim);
+			PlayerPrefs.SetInt(joystick_spak_namn[2]+"_trim", righthoriz_trim);
+			PlayerPrefs.SetInt(joystick_spak_namn[3]+"_trim", rightvert_trim);
 
 			PlayerPrefs.SetInt(joystick_spak_namn[0]+"_invertera", lefthoriz_inverse);
 			PlayerPrefs.SetInt(joystick_spak_namn[1]+"_invertera", leftvert_inverse);

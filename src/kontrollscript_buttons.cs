@@ -167,10 +167,8 @@ public class kontrollscript_buttons : MonoBehaviour {
 			}
 		if (!buttonID.Equals("ok")){
 			// direktval av en axelknapp:
-			int foo = 0;
 			// A name that is not a number gives axis 0, an unused slot that is not saved.
-			int.TryParse(buttonID, out foo);
-			objekt_max_axisnummer = (int)foo;
+			int.TryParse(buttonID, out objekt_max_axisnummer);
 
 			string joy_button_id = "joyaxis0" + objekt_max_axisnummer;
 			xpos = Input.GetAxis(joy_button_id);
@@ -213,7 +211,7 @@ public class kontrollscript_buttons : MonoBehaviour {
 					koll = 20;
 				}
 				PlayerPrefs.SetInt(joystick_spak_namn[spaknummer]+"_multiplicera", koll);
-				float factor = (float)koll/100.0f;
+				float factor = koll/100.0f;
 
 				// trim så att axelns grundposition hamnar på 0
 				int varrr = -(int)((grundxpos[objekt_max_axisnummer])*100.0f / factor);
@@ -231,7 +229,7 @@ public class kontrollscript_buttons : MonoBehaviour {
 				PlayerPrefs.SetInt(joystick_spak_namn[spaknummer]+"_trim", varrr);
 
 			// lys upp den valda axelns knapp
-				string buttonname = "Button "+(objekt_max_axisnummer).ToString();
+				string buttonname = "Button "+objekt_max_axisnummer.ToString();
 				GameObject.Find(buttonname).transform.FindChild("Text").GetComponent<Text>().color = new Color32(55, 155, 55, 255);
 
 				GameObject.Find(buttonname).transform.FindChild("Text").GetComponent<Text>().text = buttontext[spaknummer];
