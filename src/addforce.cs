@@ -638,9 +638,9 @@ public class addforce : MonoBehaviour
         if (tidsskala == 2)
             deltatid = Time.deltaTime * 120F;
 
-        int reversemode5 = PlayerPrefs.GetInt("stabilizer", 1);
-        int val1 = PlayerPrefs.GetInt("rates", 1);
-        float ratemultiplierreceiver = (val1 + 1f) / 2;
+        int stabilizeron = PlayerPrefs.GetInt("stabilizer", 1);
+        int ratesoff = PlayerPrefs.GetInt("rates", 1);
+        float ratemultiplierreceiver = (ratesoff + 1f) / 2;
 
         if (counter == 49 && numgates == 0)  // lite senkommen gatenamnsbyta
         {
@@ -692,11 +692,11 @@ public class addforce : MonoBehaviour
                     throttle = -1;
 
                 int autolevelwantsthrottle = PlayerPrefs.GetInt("throttlezero", 1);
-                if (autolevelwantsthrottle == 1 || reversemode5 == 2)
+                if (autolevelwantsthrottle == 1 || stabilizeron == 2)
                 {
                     throttle = throttle * 0.5f + 0.5f;
                 }
-                if (autolevelwantsthrottle == 0 && reversemode5 != 2)  // annars kapas negativa throttlevärden
+                if (autolevelwantsthrottle == 0 && stabilizeron != 2)  // annars kapas negativa throttlevärden
                 {
                     if (throttle <= 0f)
                         throttle = 0f;
@@ -728,11 +728,11 @@ public class addforce : MonoBehaviour
 
 
         // 2 = 3d-läge
-        if (reversemode5 == 2)
+        if (stabilizeron == 2)
             throttle = throttle * 2f - 1f;
 
 
-        if (reversemode5 == 2 && throttle > 0)
+        if (stabilizeron == 2 && throttle > 0)
             armed3d = 1f;
 
 
@@ -931,7 +931,7 @@ public class addforce : MonoBehaviour
 
         // stabilize
         // 0 = autolevel
-        if (reversemode5 != 0)
+        if (stabilizeron != 0)
         {
             expovalueindex = (int)(pitch * 1000) + 1000;
             if (expovalueindex < 0)
@@ -952,7 +952,7 @@ public class addforce : MonoBehaviour
         }
 
 
-        if (reversemode5 == 0)  // autolevel
+        if (stabilizeron == 0)  // autolevel
         {
             float tmpwantedpitchangle = pitch * selflevelingmaxangle;
             float tmpwantedaileronangle = aileron * selflevelingmaxangle;
@@ -979,7 +979,7 @@ public class addforce : MonoBehaviour
         // ljud
 
         float tempthrottle = throttle * armed3d;
-        if (reversemode5 == 2 && tempthrottle <= 0)
+        if (stabilizeron == 2 && tempthrottle <= 0)
             tempthrottle = -tempthrottle;
 
         // main engine sounds
@@ -1034,9 +1034,9 @@ public class addforce : MonoBehaviour
 
         ljudvol = tempcos * 0.01f;
         if (ljudvol < 0) { ljudvol = 0; }
-        float tempnull = tempthrottle * tempthrottle;
-        GetComponents<AudioSource>()[3].volume = ljudvol * tempnull + wind_noise_turb;
-        GetComponents<AudioSource>()[3].pitch = 0.3f + ljudvol * tempnull * 0.5f + wind_noise_turb * 1.1f;
+        float tempthrottlesqr = tempthrottle * tempthrottle;
+        GetComponents<AudioSource>()[3].volume = ljudvol * tempthrottlesqr + wind_noise_turb;
+        GetComponents<AudioSource>()[3].pitch = 0.3f + ljudvol * tempthrottlesqr * 0.5f + wind_noise_turb * 1.1f;
     }// FixedUpdate
 
 } // class addforce

@@ -115,10 +115,10 @@ public class joystick_trim : MonoBehaviour {
 
 		// Each stick circle moves 225 units per unit of input around its centre at x -340 or +340,
 		// y 40.
-		Vector3 image_getstuck = new Vector3(yaw*225-340, throttle*225+40, 0);
-		Vector3 image_2_position = new Vector3(-aileron*225+340, pitch*225+40, 0);
-		GameObject.Find("leftcircle").GetComponent<Image>().transform.localPosition = image_getstuck;
-		GameObject.Find("rightcircle").GetComponent<Image>().transform.localPosition = image_2_position;
+		Vector3 leftcircle_position = new Vector3(yaw*225-340, throttle*225+40, 0);
+		Vector3 rightcircle_position = new Vector3(-aileron*225+340, pitch*225+40, 0);
+		GameObject.Find("leftcircle").GetComponent<Image>().transform.localPosition = leftcircle_position;
+		GameObject.Find("rightcircle").GetComponent<Image>().transform.localPosition = rightcircle_position;
 
 		// justera LÄNKARNAS INSTÄLLNINGAR:
 		lefthoriz_mul = (int)(GameObject.Find("lefthorizontalscale").GetComponent<Slider>().value);

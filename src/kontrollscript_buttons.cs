@@ -214,19 +214,19 @@ public class kontrollscript_buttons : MonoBehaviour {
 				float factor = koll/100.0f;
 
 				// trim så att axelns grundposition hamnar på 0
-				int varrr = -(int)((grundxpos[objekt_max_axisnummer])*100.0f / factor);
+				int trim = -(int)(grundxpos[objekt_max_axisnummer]*100.0f / factor);
 
 				// The yaw stick gets its sign flipped because the trim screen negates yaw once
 				// more than the other axes.
 				if (spaknummer == 0){
-					varrr = -varrr;
+					trim = -trim;
 				}
 
 				if (objekt_xpos_invertera == 1){
-					varrr = -varrr;
+					trim = -trim;
 				}
 
-				PlayerPrefs.SetInt(joystick_spak_namn[spaknummer]+"_trim", varrr);
+				PlayerPrefs.SetInt(joystick_spak_namn[spaknummer]+"_trim", trim);
 
 			// lys upp den valda axelns knapp
 				string buttonname = "Button "+objekt_max_axisnummer.ToString();
