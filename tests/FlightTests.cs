@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 to 5: flying with a joystick, the keyboard or touch sticks, modes and crashes.</summary>
+/// <summary>Flying with a joystick, the keyboard or touch sticks, modes and crashes.</summary>
 public class FlightTests : GameTest
 {
     static Rigidbody Quad { get { return Get<Rigidbody>("qav250"); } }

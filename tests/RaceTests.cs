@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 6: the timed race through the gates.</summary>
+/// <summary>The timed race through the gates.</summary>
 public class RaceTests : GameTest
 {
     /// <summary>Starts a race on track 1 and runs the count-down up to GO.</summary>

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 13 to 18: the screens, the stick trim and wizard, the level editor and the ball.</summary>
+/// <summary>The screens, the stick trim and wizard, the level editor and the ball.</summary>
 public class ScreenTests : GameTest
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 7 to 12: cameras, the menu, the ghost replay, video static and the demo.</summary>
+/// <summary>Cameras, the menu, the ghost replay, video static and the demo.</summary>
 public class ViewTests : GameTest
 {
     static bool Viewing(string camera)
